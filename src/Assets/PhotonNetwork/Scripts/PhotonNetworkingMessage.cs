@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IPunObservable
+{
+    void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info);
+}

@@ -1,0 +1,66 @@
+using UnityEngine;
+public class control : MonoBehaviour
+{
+
+    [Header("Test")]
+    public float TiltSpeed = 0.5f;
+
+    public float X_delay = 0.05f;
+    public float Z_delay = 1.25f;
+
+    bool firstStateZ = true;
+    bool firstStateX = false;
+
+    
+    float xrot1;
+    float xrot2;
+
+    float zrot1;
+    float zrot2;
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+
+        if (firstStateX)
+        {
+            xrot1 = Mathf.Atan2(Input.acceleration.z, Input.acceleration.y);
+            firstStateX = false;
+        }
+
+        xrot2 = Mathf.Atan2(Input.acceleration.z, Input.acceleration.y);
+        if (xrot2 < (xrot1 - X_delay) || xrot2 > (xrot1 + X_delay))
+        {
+            firstStateX = true;
+        }
+
+
+        float xRad = xrot1 * 57.295776f + 90;
+
+        if (firstStateZ)
+        {
+            float c = Mathf.Sqrt(Mathf.Pow(Input.acceleration.y, 2) + Mathf.Pow(Input.acceleration.z, 2));
+            zrot1 = Mathf.Atan2(Input.acceleration.x, c);
+
+            firstStateZ = false;
+        }
+
+        zrot2 = Mathf.Atan2(Input.acceleration.z, Input.acceleration.y);
+        if (zrot2 < (zrot1 - Z_delay) || zrot2 > (zrot1 + Z_delay))
+        {
+            firstStateZ = true;
+        }
+
+        float zRad = -zrot1 * 57.295776f;
+
+        transform.eulerAngles = new Vector3(xRad +90, 0.0f, zRad);
+        Debug.Log(xrot1);
+
+    }
+}
