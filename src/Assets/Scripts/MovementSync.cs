@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class MovementSync : Photon.MonoBehaviour {
+public class MovementSync : Photon.MonoBehaviour, IPunObservable {
 
     private string AnimClip;
     private Text TextObject;
