@@ -9,6 +9,7 @@ public class Scenes : IPunPrefabPool
         Application.scenes["Lobby"] = Lobby;
         Application.scenes["TestRoom"] = TestRoom;
         Application.scenes["Sandbox"] = Sandbox;
+        Application.scenes["Gyro"] = Gyro;
         PhotonNetwork.PrefabPool = new Scenes();
     }
 
@@ -59,6 +60,12 @@ public class Scenes : IPunPrefabPool
         var phone = Make("Phone", null, 5).AddComponent<compass>();
         phone.CompasObject = Make("Needle", phone.transform);
         Make("Tilt", null, -5).AddComponent<control>();
+    }
+
+    static void Gyro()
+    {
+        Make("GyroLook").AddComponent<GyroLook>().ComPort = System.Environment.GetEnvironmentVariable("GYROLOOK_PORT") ?? "/tmp/gyrolook";
+        Make("getDatas").AddComponent<getDatas>().ComPort = System.Environment.GetEnvironmentVariable("GETDATAS_PORT") ?? "/tmp/getdatas";
     }
 
     static GameObject Champion(Vector3 position, bool enabled)

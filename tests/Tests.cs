@@ -256,4 +256,27 @@ public class Tests
         Frames(400);
         Assert.NotEqual(heading, Find("Needle").rotation.ToString());
     }
+
+    [Fact]
+    public void GyroLookAndGetDatasTurnToTheDeviceOnceTheirKeyIsPressed()
+    {
+        var devices = new[] { "/tmp/gyrolook", "/tmp/getdatas" }.Select(port =>
+        {
+            File.Delete(port);
+            return Process.Start("python3", "../../../../stubs/gyro/gyro.py " + port);
+        }).ToArray();
+        while (!File.Exists("/tmp/getdatas") || !File.Exists("/tmp/gyrolook")) Thread.Sleep(10);
+        Application.LoadLevel("Gyro");
+        Frames(1);
+        Input.keys.Add(KeyCode.LeftAlt);
+        Frames(1);
+        Assert.True(Find("GyroLook").rotation.y > 0 && Find("GyroLook").rotation.x == 0);
+        Assert.Equal(Quaternion.identity, Find("getDatas").rotation);
+        Input.keys.Add(KeyCode.Space);
+        Frames(1);
+        Assert.True(Find("getDatas").rotation.y > 0 && Find("getDatas").rotation.z == 0);
+        Find("getDatas").gameObject.SendMessage("BT_Back");
+        Assert.False(Find("getDatas").GetComponent<getDatas>().mySerial.IsOpen);
+        foreach (var device in devices) device.Kill();
+    }
 }
