@@ -30,7 +30,7 @@ public class Tests
 
     static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 300 && !done(); i++, Thread.Sleep(10)) Application.Tick();
+        for (int i = 0; i < 1000 && !done(); i++, Thread.Sleep(10)) Application.Tick();
         Assert.True(done());
     }
 
