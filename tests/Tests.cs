@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -90,14 +91,11 @@ public class Tests
         Assert.EndsWith("Can't create. Room always exist. \n", Find("InfoBox").GetComponent<Text>().text);
         Application.Quit();
         Lobby();
-        var others = Enumerable.Range(0, 6).Select(i => new TcpClient("localhost", port)).ToArray();
-        foreach (var other in others)
-        {
-            new StreamWriter(other.GetStream()) { AutoFlush = true }.WriteLine("join\tDALNOBEX\t6");
-            var answer = new StreamReader(other.GetStream());
-            answer.ReadLine();
-            answer.ReadLine();
-        }
+        var other = new TcpClient("localhost", port);
+        new StreamWriter(other.GetStream()) { AutoFlush = true }.WriteLine("join\tDALNOBEX\t1");
+        var answer = new StreamReader(other.GetStream());
+        answer.ReadLine();
+        answer.ReadLine();
         CreateRoom();
         Until(() => log.Contains("Can't join the room"));
     }
@@ -248,10 +246,13 @@ public class Tests
         Input.compass.magneticHeading = 90;
         Frames(400);
         var heading = Find("Needle").rotation.ToString();
-        Assert.NotEqual(Quaternion.identity, Find("Tilt").rotation);
+        var tilt = Find("Tilt").rotation;
+        Assert.NotEqual(Quaternion.identity, tilt);
         Input.compass.magneticHeading = 91;
+        Input.acceleration = new Vector3(0.4f, -0.8f, -0.5f);
         Frames(400);
         Assert.Equal(heading, Find("Needle").rotation.ToString());
+        Assert.Equal(tilt, Find("Tilt").rotation);
         Input.compass.magneticHeading = 180;
         Frames(400);
         Assert.NotEqual(heading, Find("Needle").rotation.ToString());
@@ -277,6 +278,8 @@ public class Tests
         Assert.True(Find("getDatas").rotation.y > 0 && Find("getDatas").rotation.z == 0);
         Find("getDatas").gameObject.SendMessage("BT_Back");
         Assert.False(Find("getDatas").GetComponent<getDatas>().mySerial.IsOpen);
+        Process.Start("kill", "-STOP " + devices[0].Id).WaitForExit();
+        Assert.True(Task.Run(() => Frames(3)).Wait(5000));
         foreach (var device in devices) device.Kill();
     }
 }

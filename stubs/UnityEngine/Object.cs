@@ -13,7 +13,6 @@ public class Object
 
     public static bool operator ==(Object a, Object b) => a is null || a.destroyed ? b is null || b.destroyed : (object)a == b;
     public static bool operator !=(Object a, Object b) => !(a == b);
-    public override string ToString() => name + " (" + GetType() + ")";
 
     public static void Destroy(Object o)
     {

@@ -86,7 +86,7 @@ void Update()
         firstStateZ = false;
     }
 
-    zrot2 = Mathf.Atan2(Input.acceleration.z, Input.acceleration.y);
+    zrot2 = Mathf.Atan2(Input.acceleration.x, Mathf.Sqrt(Mathf.Pow(Input.acceleration.y, 2) + Mathf.Pow(Input.acceleration.z, 2)));
     if(zrot2 < (zrot1 - Z_delay) || zrot2 > (zrot1 + Z_delay))
     {
         firstStateZ = true;

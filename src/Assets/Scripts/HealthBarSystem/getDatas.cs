@@ -26,6 +26,7 @@ public class getDatas : MonoBehaviour
         mySerial.DataBits = 8;
         mySerial.Handshake = System.IO.Ports.Handshake.None;
         mySerial.RtsEnable = true;
+        mySerial.ReadTimeout = 100;
         if (!mySerial.IsOpen)
         {
             mySerial.Open();
