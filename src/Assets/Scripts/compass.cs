@@ -80,8 +80,7 @@ void Update()
 
     if (firstStateZ)
     {
-        float c = Mathf.Sqrt(Mathf.Pow(Input.acceleration.y, 2) + Mathf.Pow(Input.acceleration.z, 2));
-        zrot1 = Mathf.Atan2(Input.acceleration.x, c);
+        zrot1 = Mathf.Atan2(Input.acceleration.x, Mathf.Sqrt(Mathf.Pow(Input.acceleration.y, 2) + Mathf.Pow(Input.acceleration.z, 2)));
 
         firstStateZ = false;
     }
