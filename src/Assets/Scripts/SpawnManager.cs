@@ -55,7 +55,7 @@ public class SpawnManager : MonoBehaviour
         }
         if (CorrectTeamSpawns.Count > 0)
         {
-            int randomSpawn = (int)Random.Range(0, CorrectTeamSpawns.Count);
+            int randomSpawn = Random.Range(0, CorrectTeamSpawns.Count);
             mySpawn = CorrectTeamSpawns[randomSpawn].transform;
         }
         else mySpawn = null;

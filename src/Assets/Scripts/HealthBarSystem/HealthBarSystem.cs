@@ -36,7 +36,7 @@ public class HealthBarSystem : MonoBehaviour {
 
             if (HealthValue >= 0.0f)
             {
-                float calc_Health = HealthValue * 1.0f / maxHealthPoints;
+                float calc_Health = HealthValue / maxHealthPoints;
                 HealthTransform.sizeDelta = new Vector2(calc_Health, HealthTransform.sizeDelta.y);
             }
             else HealthValue = 0.0f;
