@@ -49,6 +49,7 @@ public struct Quaternion
 public static class Mathf
 {
     public const float Deg2Rad = System.MathF.PI / 180;
+    public const float Rad2Deg = 180 / System.MathF.PI;
     public static float Clamp(float v, float min, float max) => System.Math.Clamp(v, min, max);
     public static float Round(float f) => System.MathF.Round(f);
     public static float Atan2(float y, float x) => System.MathF.Atan2(y, x);

@@ -76,7 +76,7 @@ void Update()
     }
 
 
-    float xRad = xrot1*57.295776f+90;
+    float xRad = xrot1*Mathf.Rad2Deg+90;
 
     if (firstStateZ)
     {
@@ -91,7 +91,7 @@ void Update()
         firstStateZ = true;
     }
 
-    float zRad = -zrot1 * 57.295776f;
+    float zRad = -zrot1 * Mathf.Rad2Deg;
 
     CompasObject.transform.rotation = Quaternion.Slerp(CompasObject.transform.rotation, Quaternion.Euler(xRad + 90, value1, zRad), Time.deltaTime * delayTime);
 }

@@ -41,7 +41,7 @@ public class control : MonoBehaviour
         }
 
 
-        float xRad = xrot1 * 57.295776f + 90;
+        float xRad = xrot1 * Mathf.Rad2Deg + 90;
 
         if (firstStateZ)
         {
@@ -56,7 +56,7 @@ public class control : MonoBehaviour
             firstStateZ = true;
         }
 
-        float zRad = -zrot1 * 57.295776f;
+        float zRad = -zrot1 * Mathf.Rad2Deg;
 
         transform.eulerAngles = new Vector3(xRad +90, 0.0f, zRad);
         Debug.Log(xrot1);
