@@ -76,7 +76,7 @@ void Update()
     }
 
 
-    float xRad = xrot1*Mathf.Rad2Deg+90;
+    float xDeg = xrot1*Mathf.Rad2Deg+90;
 
     if (firstStateZ)
     {
@@ -91,8 +91,8 @@ void Update()
         firstStateZ = true;
     }
 
-    float zRad = -zrot1 * Mathf.Rad2Deg;
+    float zDeg = -zrot1 * Mathf.Rad2Deg;
 
-    CompasObject.transform.rotation = Quaternion.Slerp(CompasObject.transform.rotation, Quaternion.Euler(xRad + 90, value1, zRad), Time.deltaTime * delayTime);
+    CompasObject.transform.rotation = Quaternion.Slerp(CompasObject.transform.rotation, Quaternion.Euler(xDeg + 90, value1, zDeg), Time.deltaTime * delayTime);
 }
 }

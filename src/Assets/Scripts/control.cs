@@ -41,7 +41,7 @@ public class control : MonoBehaviour
         }
 
 
-        float xRad = xrot1 * Mathf.Rad2Deg + 90;
+        float xDeg = xrot1 * Mathf.Rad2Deg + 90;
 
         if (firstStateZ)
         {
@@ -56,9 +56,9 @@ public class control : MonoBehaviour
             firstStateZ = true;
         }
 
-        float zRad = -zrot1 * Mathf.Rad2Deg;
+        float zDeg = -zrot1 * Mathf.Rad2Deg;
 
-        transform.eulerAngles = new Vector3(xRad +90, 0.0f, zRad);
+        transform.eulerAngles = new Vector3(xDeg +90, 0.0f, zDeg);
         Debug.Log(xrot1);
 
     }
